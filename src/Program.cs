@@ -124,9 +124,10 @@ namespace torneTec.InstallationReporter
                             break;
 
                         // Reached for Undefined (no recognised option) and for Error (conflicting
-                        // options); the exit code stays Success here.
+                        // options); both exit with CommandLine.
                         default:
                             {
+                                result = ReturnCode.CommandLine;
                                 ConsoleWriter.WriteConsole("SYNTAX ERROR -->");
                                 ConsoleWriter.WriteUsage();
                                 break;
