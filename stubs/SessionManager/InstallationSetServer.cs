@@ -52,7 +52,6 @@ namespace torneTec.SessionManager
             PlatformType = Enum.TryParse((string)root.Attribute("PlatformType"), out platformType) && Enum.IsDefined(platformType)
                 ? platformType : PlatformType.Undefined;
             Products = root.Elements("Product").Select(e => new Product(e)).ToList();
-            Licenses = ReadLicenses(root);
         }
 
         public string RootDirectory { get; }
@@ -64,19 +63,15 @@ namespace torneTec.SessionManager
         public string OperatingSystem { get; }
         public PlatformType PlatformType { get; }
         public IEnumerable<IProduct> Products { get; }
-        public IEnumerable<ILicenseAccessor> Licenses { get; private set; }
+        public IEnumerable<ILicenseAccessor> Licenses { get; private set; } = new List<ILicenseAccessor>();
 
         /// <summary>
-        /// Reads the licences from the file again, since they can change on disk.
+        /// Reads the licences from the file, since they can change on disk; Licenses is empty
+        /// until this is called.
         /// </summary>
         public void RefreshLicenseInformation()
         {
-            Licenses = ReadLicenses(XDocument.Load(file).Root);
-        }
-
-        private static List<ILicenseAccessor> ReadLicenses(XElement root)
-        {
-            return root.Elements("License").Select(e => (ILicenseAccessor)new License(e)).ToList();
+            Licenses = XDocument.Load(file).Root.Elements("License").Select(e => (ILicenseAccessor)new License(e)).ToList();
         }
 
         public override string ToString()
