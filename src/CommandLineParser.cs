@@ -25,10 +25,10 @@ namespace torneTec.InstallationReporter
         /// Matching is case-sensitive and anchored only at the start, so "-Outputx:" fails but
         /// "-Helpme" still counts as help.
         /// </summary>
-        private Regex rxInput = new Regex("^[/-]Output:");
+        private Regex rxOutput = new Regex("^[/-]Output:");
         private Regex rxLog = new Regex("^[/-]Log:");
         private Regex rxHelp = new Regex("^[/-]Help");
-        private Regex rxHelp1 = new Regex(@"^[/-]\?");
+        private Regex rxQuestionMark = new Regex(@"^[/-]\?");
         private Regex rxVersion = new Regex("^[/-]Version");
         private ILogging logger = Program.Logger;
 
@@ -39,7 +39,7 @@ namespace torneTec.InstallationReporter
 
         public string Schema { get; set; }
         public string Log { get; set; }
-        public string Ouput { get; set; }
+        public string Output { get; set; }
         public string Release { get; set; }
         public bool BuiltInSchema { get; set; }
         public bool Version { get; set; }
@@ -57,11 +57,11 @@ namespace torneTec.InstallationReporter
             {
                 foreach (var arg in args)
                 {
-                    if (rxInput.IsMatch(arg))
+                    if (rxOutput.IsMatch(arg))
                     {
                         // The prefix is always six characters, so this works for either '/' or '-'
                         // leading the option; text after "Output:" becomes the path.
-                        Ouput = arg.Substring("-Output:".Length);
+                        Output = arg.Substring("-Output:".Length);
                         Action = Update(CommandLineParser.ActionId.LicenseReport);
                     }
                     else  if (rxLog.IsMatch(arg))
@@ -81,7 +81,7 @@ namespace torneTec.InstallationReporter
                         Log = arg.Substring("-Version".Length);
                         Action = Update(CommandLineParser.ActionId.Version);
                     }
-                    else if (rxHelp1.IsMatch(arg))
+                    else if (rxQuestionMark.IsMatch(arg))
                     {
                         Log = arg.Substring("-?".Length);
                         Action = Update(CommandLineParser.ActionId.Help);

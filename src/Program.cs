@@ -79,10 +79,10 @@ namespace torneTec.InstallationReporter
                             {
                                 try
                                 {
-                                    InstallationReporter esr = new InstallationReporter(sessionManager, cp.Ouput, Logger);
+                                    InstallationReporter reporter = new InstallationReporter(sessionManager, cp.Output, Logger);
                                     // False means either a set could not be built or the file
                                     // could not be written; both map to ReportFile.
-                                    bool ok = esr.CreateInstallationReportXML();
+                                    bool ok = reporter.CreateInstallationReportXML();
                                     if (ok == false)
                                     { result = ReturnCode.ReportFile; }
                                 }
