@@ -34,8 +34,7 @@ namespace torneTec.InstallationReporter
         {
             get
             {
-                var result = torneTec.SessionManager.Logging.LogItemServer.GetInstance();
-                return result;
+                return torneTec.SessionManager.Logging.LogItemServer.GetInstance();
             }
         }
 
@@ -65,8 +64,7 @@ namespace torneTec.InstallationReporter
                 {
                     // ParseError is never assigned by the parser, so this may print an empty or
                     // null line.
-                    string str = cp.ParseError;
-                    ConsoleWriter.WriteConsole(str);
+                    ConsoleWriter.WriteConsole(cp.ParseError);
                     result = ReturnCode.CommandLine;
                 }
                 else
