@@ -59,8 +59,8 @@ namespace torneTec.InstallationReporter
                 {
                     if (rxOutput.IsMatch(arg))
                     {
-                        // The prefix is always six characters, so this works for either '/' or '-'
-                        // leading the option; text after "Output:" becomes the path.
+                        // '/' and '-' are both one character, so this works for either leading
+                        // the option; text after "Output:" becomes the path.
                         Output = arg.Substring("-Output:".Length);
                         Action = Update(CommandLineParser.ActionId.LicenseReport);
                     }
@@ -97,7 +97,7 @@ namespace torneTec.InstallationReporter
             catch(Exception ex)
             {
                 result = false;
-                logger.LogException(/*writeToConsole*/ true, "Failed parsing command line arguments.", ex);
+                logger.LogException(/*writeToFile=*/true, "Failed parsing command line arguments.", ex);
             }
             return result;
         }
